@@ -8,6 +8,13 @@ public class IAPManager : MonoBehaviour
     /// </summary>
     public void BuyCoins(int iapID)
     {
+        Billing.Store.Purchase(GameSetup.Instance.iapItems[iapID].iapItemId, paid =>
+        {
+            if (paid)
+            {
+                Singleton<UIManager>.Instance.popupsMan.AddIAPCoins(iapID);
+            }
+        });
     }
 
 }

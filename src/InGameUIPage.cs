@@ -210,10 +210,16 @@ public class InGameUIPage : MonoBehaviour
 
     public void UpdateMissionPanelData()
     {
+        MissionMan.Mission mission = Singleton<MissionMan>.Instance.currentMission;
+        missionTitle.text = mission.title;
+        missionDetail.text = mission.detail;
+        missionProgress.text = mission.progress + "/" + mission.target;
+        missionCompleteSymbol.SetActive(mission.isDone);
     }
 
     public void SetProgressBarVisibility(bool visible)
     {
+        mileStoneBar.gameObject.SetActive(visible);
     }
 
     void PauseClicked()

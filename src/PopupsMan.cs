@@ -95,6 +95,14 @@ public class PopupsMan : MonoBehaviour
 
     public void GetFreeItemWithVideo(bool isCoin)
     {
+        if (isCoin)
+        {
+            ADDCoin();
+        }
+        else
+        {
+            ADDFuel();
+        }
     }
 
     public void AddIAPCoins(int i)

@@ -28,6 +28,7 @@ public class TopBar : MonoBehaviour
 		levelText.text = PlayerDataPersistant.Instance.Rank.ToString();
 		// CurrentXPPerc is used directly as the fill, so it reads as a 0 to 1 share.
 		expBar.fillAmount = PlayerDataPersistant.Instance.CurrentXPPerc;
+		fuelText.text = FuelMan.Instance.Fuel.ToString();
         
 	}
 }

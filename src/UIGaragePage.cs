@@ -525,8 +525,8 @@ public class UIGaragePage: MonoBehaviour
   {
     if(CurrCarID==1)
     {
-      // The check reads the PlayerPrefs coin count, while the deduction below also lowers
-      // PlayerDataPersistant.Coins by the same fixed amount.
+      // The check reads the PlayerPrefs coin count; Coins stores that key too, so the deduction
+      // below lowers both once.
       if((PlayerPrefs.GetInt("coins")) >= carCost[1])
       {
         print("Purchased");
@@ -536,7 +536,6 @@ public class UIGaragePage: MonoBehaviour
         // 3000 equals carCost[1]; each branch hard-codes its own car's cost, so a change to
         // carCost must be mirrored here.
         PlayerDataPersistant.Instance.Coins -= 3000;
-        PlayerPrefs.SetInt("coins",PlayerPrefs.GetInt("coins")-3000);
         TopBar.Instance.coinsText.text = PlayerDataPersistant.Instance.Coins.ToString();
         TopBar.Instance.coinsText.text = PlayerPrefs.GetInt("coins").ToString();
         TopBar.Instance.coinsText.text = PlayerDataPersistant.Instance.coins.ToString();
@@ -581,7 +580,6 @@ public class UIGaragePage: MonoBehaviour
         purchaseBtn.gameObject.SetActive(false);
         playBtn.gameObject.SetActive(true);
         PlayerDataPersistant.Instance.Coins -= 7000;
-        PlayerPrefs.SetInt("coins",PlayerPrefs.GetInt("coins")-7000);
         TopBar.Instance.coinsText.text = PlayerDataPersistant.Instance.Coins.ToString();
         TopBar.Instance.coinsText.text = PlayerPrefs.GetInt("coins").ToString();
         TopBar.Instance.coinsText.text = PlayerDataPersistant.Instance.coins.ToString();
@@ -602,7 +600,6 @@ public class UIGaragePage: MonoBehaviour
         purchaseBtn.gameObject.SetActive(false);
         playBtn.gameObject.SetActive(true);
         PlayerDataPersistant.Instance.Coins -= 10000;
-        PlayerPrefs.SetInt("coins",PlayerPrefs.GetInt("coins")-10000);
         TopBar.Instance.coinsText.text = PlayerDataPersistant.Instance.Coins.ToString();
         TopBar.Instance.coinsText.text = PlayerPrefs.GetInt("coins").ToString();
         TopBar.Instance.coinsText.text = PlayerDataPersistant.Instance.coins.ToString();

@@ -266,8 +266,8 @@ public class UIManager: Singleton<UIManager>
   }
 
   /// <summary>
-  /// Without fuel the game quits to the map; with fuel only the pending reward sequence is
-  /// cancelled and a click plays.
+  /// Without fuel the game quits to the map; with fuel the pending reward sequence is cancelled, a
+  /// click plays and a new race starts as from the booster page, countdown and fresh clock included.
   /// </summary>
   public void RestartFromGame()
   {
@@ -284,6 +284,9 @@ public class UIManager: Singleton<UIManager>
 
       Singleton<UIManager>.Instance.StopGoingRewardIfNecessary();
       Singleton<SoundsMan>.Instance.PlaySFX(SoundsMan.SFXType.Click);
+      // Hidden first, so showing it again runs its OnEnable: countdown panel and fresh clock.
+      inGamePage.gameObject.SetActive(false);
+      Singleton<GameCore>.Instance.StartGame();
     }
   }
 

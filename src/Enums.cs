@@ -1,0 +1,24 @@
+public enum UIPages
+{
+    Map,
+    Garage,
+    BuyBooster,
+    InGame,
+    DailyBonus,
+}
+
+/// <summary>
+/// UIGaragePage.SetTrafficDirection casts 0 and 1 to the two directions; AskUser lets the player choose.
+/// </summary>
+public enum TrafficDirection
+{
+    Forward = 0,
+    Opposite = 1,
+    AskUser,
+}
+
+public enum MissionType
+{
+    ReachCheckpoint,
+    CheckPointWithNitro,
+}

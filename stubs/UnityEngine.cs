@@ -330,8 +330,9 @@ namespace UnityEngine
             frame++;
             Time.deltaTime = FrameTime;
             Time.time += FrameTime;
-            foreach (var behaviour in Live().Where(b => !b.started).ToList())
+            foreach (var behaviour in Live().Where(b => !b.started))
             {
+                if (!behaviour.Live) continue;
                 behaviour.started = true;
                 behaviour.Run("Start");
             }
@@ -347,7 +348,7 @@ namespace UnityEngine
         private static List<MonoBehaviour> Live() =>
             objects.ToList().Where(g => g.activeInHierarchy).SelectMany(g => g.components.OfType<MonoBehaviour>()).Where(b => b.Live).ToList();
 
-        internal static object DefaultOf(ParameterInfo parameter) =>
+        public static object DefaultOf(ParameterInfo parameter) =>
             parameter.HasDefaultValue ? parameter.DefaultValue
             : parameter.ParameterType.IsValueType ? Activator.CreateInstance(parameter.ParameterType) : null;
     }

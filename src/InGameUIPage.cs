@@ -147,6 +147,7 @@ public class InGameUIPage : MonoBehaviour
         {
             updateTimer = 0.12f;
             UpdateDistanceTime();
+            UpdateIngameCoinsText();
         }
 
         // Looks the player up again whenever the tagged object changes, so the controls follow a

@@ -10,17 +10,17 @@ public static class Scenes
 {
     public static void Register()
     {
-        Engine.Scenes["Splash"] = Splash;
-        Engine.Scenes["Main"] = Main;
+        Engine.Scenes["Splash"] = SplashScene;
+        Engine.Scenes["Main"] = MainScene;
     }
 
-    static void Splash()
+    static void SplashScene()
     {
         Add<SplashLoader>("SplashLoader");
         FillAll();
     }
 
-    static void Main()
+    static void MainScene()
     {
         GameObject camera = Make("Main Camera");
         camera.tag = "MainCamera";

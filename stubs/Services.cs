@@ -9,11 +9,7 @@ namespace GoogleMobileAds.Api
 {
     public enum AdPosition { Top, Bottom }
 
-    public class Reward
-    {
-        public string Type;
-        public double Amount;
-    }
+    public class Reward { }
 
     public class InterstitialAd
     {
@@ -31,7 +27,7 @@ namespace GoogleMobileAds.Api
         public void Show(Action<Reward> userRewardEarnedCallback)
         {
             Debug.Log("Rewarded ad shown");
-            userRewardEarnedCallback(new Reward { Type = "reward", Amount = 1 });
+            userRewardEarnedCallback(new Reward());
         }
     }
 }
@@ -66,7 +62,6 @@ public class iTween
         Vector3 position = target.transform.position;
         if (args["x"] is float x) position.x = x;
         if (args["y"] is float y) position.y = y;
-        if (args["z"] is float z) position.z = z;
         target.transform.position = position;
     }
 }

@@ -44,7 +44,7 @@ namespace UnityEngine
         internal readonly List<Component> components = new List<Component>();
         internal bool kept;
 
-        public GameObject(string name = "GameObject")
+        public GameObject(string name)
         {
             this.name = name;
             transform = new Transform { gameObject = this };
@@ -103,16 +103,23 @@ namespace UnityEngine
 
         internal GameObject Clone(Transform parent)
         {
-            var copy = new GameObject(name + "(Clone)") { tag = tag, activeSelf = activeSelf };
+            Engine.loading = true;
+            GameObject copy = Copy(parent);
+            Engine.loading = false;
+            copy.name += "(Clone)";
+            foreach (var behaviour in copy.LiveBehaviours()) behaviour.Enable();
+            return copy;
+        }
+
+        private GameObject Copy(Transform parent)
+        {
+            var copy = new GameObject(name) { tag = tag, activeSelf = activeSelf };
             copy.transform.position = transform.position;
+            copy.transform.parent = parent;
             foreach (var component in components.Skip(1))
                 copy.components.Add(component.CloneFor(copy));
             foreach (var child in transform.children.ToList())
-                child.gameObject.Clone(copy.transform);
-            Engine.loading = true;
-            copy.transform.parent = parent;
-            Engine.loading = false;
-            foreach (var behaviour in copy.LiveBehaviours()) behaviour.Enable();
+                child.gameObject.Copy(copy.transform);
             return copy;
         }
 
@@ -299,10 +306,11 @@ namespace UnityEngine
 
         public static IEnumerable<GameObject> Roots => objects.Where(g => g.transform.parent == null).ToList();
 
-        /// <summary>Destroys every object and loads the scene, as a fresh start of the program.</summary>
+        /// <summary>Destroys every object, rereads PlayerPrefs and loads the scene, as a fresh start of the program.</summary>
         public static void Start(string scene)
         {
             foreach (var g in Roots) g.Destroy();
+            PlayerPrefs.loadedFrom = null;
             pendingLoad = null;
             Time.time = 0f;
             LoadScene(scene);

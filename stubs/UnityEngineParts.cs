@@ -27,7 +27,7 @@ namespace UnityEngine
 
     public struct Quaternion
     {
-        public float x, y, z, w;
+        public float w;
         public static Quaternion identity => new Quaternion { w = 1f };
     }
 
@@ -68,7 +68,7 @@ namespace UnityEngine
     {
         public static string FilePath = Path.Combine(AppContext.BaseDirectory, "PlayerPrefs.txt");
         private static Dictionary<string, int> values;
-        private static string loadedFrom;
+        internal static string loadedFrom;
 
         private static Dictionary<string, int> Values()
         {

@@ -1,12 +1,3 @@
-public enum UIPages
-{
-    Map,
-    Garage,
-    BuyBooster,
-    InGame,
-    DailyBonus,
-}
-
 /// <summary>
 /// UIGaragePage.SetTrafficDirection casts 0 and 1 to the two directions; AskUser lets the player choose.
 /// </summary>
@@ -15,10 +6,4 @@ public enum TrafficDirection
     Forward = 0,
     Opposite = 1,
     AskUser,
-}
-
-public enum MissionType
-{
-    ReachCheckpoint,
-    CheckPointWithNitro,
 }

@@ -1,0 +1,8 @@
+public enum UIPages
+{
+    Map,
+    Garage,
+    BuyBooster,
+    InGame,
+    DailyBonus,
+}

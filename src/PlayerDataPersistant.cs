@@ -104,7 +104,6 @@ public class PlayerDataPersistant : Singleton<PlayerDataPersistant>
 
     public void Save()
     {
-        PlayerPrefs.SetInt("coins", coins);
         PlayerPrefs.SetInt("xp", XP);
         SaveCars();
     }

@@ -169,12 +169,9 @@ namespace UnityEngine
             get => parentTransform;
             set
             {
-                var before = gameObject.LiveBehaviours();
                 parentTransform?.children.Remove(this);
                 parentTransform = value;
                 value?.children.Add(this);
-                if (Engine.loading) return;
-                foreach (var behaviour in gameObject.LiveBehaviours().Except(before)) behaviour.Enable();
             }
         }
     }
@@ -220,14 +217,17 @@ namespace UnityEngine
 
         internal bool Live => !destroyed && enabled && gameObject.activeInHierarchy;
 
+        internal void Wake()
+        {
+            if (awoken) return;
+            awoken = true;
+            Call("Awake", null, out _);
+        }
+
         internal void Enable()
         {
-            if (!awoken)
-            {
-                awoken = true;
-                Call("Awake", null, out _);
-            }
-            if (enabled && gameObject.activeInHierarchy) Call("OnEnable", null, out _);
+            Wake();
+            if (Live) Call("OnEnable", null, out _);
         }
 
         internal void Disable()
@@ -312,7 +312,6 @@ namespace UnityEngine
             foreach (var g in Roots) g.Destroy();
             PlayerPrefs.loadedFrom = null;
             pendingLoad = null;
-            Time.time = 0f;
             LoadScene(scene);
         }
 
@@ -324,7 +323,7 @@ namespace UnityEngine
             Scenes[scene]();
             loading = false;
             var added = objects.Skip(first).Where(g => g.activeInHierarchy).SelectMany(g => g.components.OfType<MonoBehaviour>()).ToList();
-            foreach (var behaviour in added.Where(b => !b.awoken)) { behaviour.awoken = true; behaviour.Call("Awake", null, out _); }
+            added.ForEach(behaviour => behaviour.Wake());
             foreach (var behaviour in added.Where(b => b.Live)) behaviour.Call("OnEnable", null, out _);
         }
 
@@ -337,7 +336,6 @@ namespace UnityEngine
         {
             frame++;
             Time.deltaTime = FrameTime;
-            Time.time += FrameTime;
             foreach (var behaviour in Live().Where(b => !b.started))
             {
                 if (!behaviour.Live) continue;
@@ -354,7 +352,7 @@ namespace UnityEngine
         }
 
         private static List<MonoBehaviour> Live() =>
-            objects.ToList().Where(g => g.activeInHierarchy).SelectMany(g => g.components.OfType<MonoBehaviour>()).Where(b => b.Live).ToList();
+            objects.ToList().SelectMany(g => g.components.OfType<MonoBehaviour>()).Where(b => b.Live).ToList();
 
         public static object DefaultOf(ParameterInfo parameter) =>
             parameter.HasDefaultValue ? parameter.DefaultValue

@@ -52,7 +52,7 @@ namespace UnityEngine
 
     public static class Time
     {
-        public static float deltaTime, time;
+        public static float deltaTime;
     }
 
     public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }

@@ -269,9 +269,9 @@ public class InGameUIPage : MonoBehaviour
     {
         currentWidth = ratio;
         nitroBarIndicator.fillAmount = Mathf.Clamp(currentWidth, 0f, 1f);
-        // Every call starts its own timer, and each timer hides the bar seven seconds after its
-        // call.
-        StartCoroutine(HideNitro());
+        // Every call restarts the timer, so the bar hides seven seconds after the last call.
+        StopCoroutine("HideNitro");
+        StartCoroutine("HideNitro");
     }
 
     IEnumerator HideNitro()

@@ -9,8 +9,8 @@ public class SaveMePage : MonoBehaviour
 
     void OnEnable()
     {
-        // The counter rises only while it is below the number of save-me prices.
-        if (Singleton<GamePlay>.Instance.SaveMeCounter < GameSetup.Instance.saveMeFuelPrices.Length)
+        // The counter rises until it passes the number of save-me prices, which disables the button.
+        if (Singleton<GamePlay>.Instance.SaveMeCounter <= GameSetup.Instance.saveMeFuelPrices.Length)
         {
             saveMeText.text = 5.ToString();
             Singleton<GamePlay>.Instance.SaveMeCounter++;

@@ -157,16 +157,18 @@ public class RaceTests : GameTest
     }
 
     [Fact]
-    public void SaveMeCounterStopsAtTheNumberOfPrices()
+    public void SaveMeEndsAfterTheNumberOfPrices()
     {
         StartRace();
-        for (int i = 0; i < 4; i++)
+        for (int i = 0; i <= GameSetup.Instance.saveMeFuelPrices.Length; i++)
         {
             FuelMan.Instance.Fuel = 5;
             Game.GameplayTime = 0.1f;
             Do("wait 0.2", "SaveMePage.saveMeBtn");
         }
-        Assert.Equal(GameSetup.Instance.saveMeFuelPrices.Length, Game.SaveMeCounter);
+        Assert.True(UI.inGamePage.saveMePanel.activeSelf);
+        Assert.False(UI.inGamePage.saveMePanel.GetComponent<SaveMePage>().saveMeBtn.interactable);
+        Assert.Equal(5, FuelMan.Instance.Fuel);
     }
 
     [Fact]

@@ -1,5 +1,5 @@
 /// <summary>
-/// UIGaragePage.SetTrafficDirection casts 0 and 1 to the two directions; AskUser lets the player choose.
+/// UIGaragePage.SetTrafficDirection maps 0 and 1 to the two directions; AskUser lets the player choose.
 /// </summary>
 public enum TrafficDirection
 {

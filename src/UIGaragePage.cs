@@ -533,9 +533,7 @@ public class UIGaragePage: MonoBehaviour
         PlayerPrefs.SetInt("Car02",1);
         purchaseBtn.gameObject.SetActive(false);
         playBtn.gameObject.SetActive(true);
-        // 3000 equals carCost[1]; each branch hard-codes its own car's cost, so a change to
-        // carCost must be mirrored here.
-        PlayerDataPersistant.Instance.Coins -= 3000;
+        PlayerDataPersistant.Instance.Coins -= carCost[1];
         TopBar.Instance.coinsText.text = PlayerDataPersistant.Instance.Coins.ToString();
         TopBar.Instance.coinsText.text = PlayerPrefs.GetInt("coins").ToString();
         TopBar.Instance.coinsText.text = PlayerDataPersistant.Instance.coins.ToString();
@@ -558,12 +556,12 @@ public class UIGaragePage: MonoBehaviour
         PlayerPrefs.SetInt("Car03",1);
         purchaseBtn.gameObject.SetActive(false);
         playBtn.gameObject.SetActive(true);
-        PlayerPrefs.SetInt("coins",PlayerPrefs.GetInt("coins")-5000);
+        PlayerPrefs.SetInt("coins",PlayerPrefs.GetInt("coins")-carCost[2]);
         TopBar.Instance.coinsText.text = PlayerDataPersistant.Instance.Coins.ToString();
         TopBar.Instance.coinsText.text = PlayerPrefs.GetInt("coins").ToString();
         TopBar.Instance.coinsText.text = PlayerDataPersistant.Instance.coins.ToString();
         Singleton<UIManager>.Instance.topBar.UpdateData();
-        PlayerDataPersistant.Instance.Coins -= 5000;
+        PlayerDataPersistant.Instance.Coins -= carCost[2];
       }
       else
       {
@@ -579,7 +577,7 @@ public class UIGaragePage: MonoBehaviour
         PlayerPrefs.SetInt("Car04",1);
         purchaseBtn.gameObject.SetActive(false);
         playBtn.gameObject.SetActive(true);
-        PlayerDataPersistant.Instance.Coins -= 7000;
+        PlayerDataPersistant.Instance.Coins -= carCost[3];
         TopBar.Instance.coinsText.text = PlayerDataPersistant.Instance.Coins.ToString();
         TopBar.Instance.coinsText.text = PlayerPrefs.GetInt("coins").ToString();
         TopBar.Instance.coinsText.text = PlayerDataPersistant.Instance.coins.ToString();
@@ -593,13 +591,13 @@ public class UIGaragePage: MonoBehaviour
     }
     if(CurrCarID==4)
     {
-      if((PlayerPrefs.GetInt("coins")) >= carCost[4])//10000
+      if((PlayerPrefs.GetInt("coins")) >= carCost[4])
       {
         print("Purchased");
         PlayerPrefs.SetInt("Car05",1);
         purchaseBtn.gameObject.SetActive(false);
         playBtn.gameObject.SetActive(true);
-        PlayerDataPersistant.Instance.Coins -= 10000;
+        PlayerDataPersistant.Instance.Coins -= carCost[4];
         TopBar.Instance.coinsText.text = PlayerDataPersistant.Instance.Coins.ToString();
         TopBar.Instance.coinsText.text = PlayerPrefs.GetInt("coins").ToString();
         TopBar.Instance.coinsText.text = PlayerDataPersistant.Instance.coins.ToString();
@@ -626,13 +624,13 @@ public class UIGaragePage: MonoBehaviour
       GameSetup.Instance.GameCars[Singleton<UIManager>.Instance.garagePage.
         CurrCarID].car;
 
-     // With fuel left the booster page opens next; with none the fuel purchase panel (1) is shown
+     // With fuel left the booster page opens next; with none the fuel purchase panel is shown
      // instead.
      if(FuelMan.Instance.Fuel >0) {
        Singleton<UIManager>.Instance.ShowPage(UIPages.BuyBooster);
      }
    else{
-    Singleton<UIManager>.Instance.ShowPurchaseScreen(1, showTopBar: true);
+    Singleton<UIManager>.Instance.ShowPurchaseScreen((int)PopupsMan.PurchaseItemType.Fuel, showTopBar: true);
    }
   }
 
@@ -687,9 +685,7 @@ public class UIGaragePage: MonoBehaviour
   public PlayerDataPersistant.PlayerData GetCarData(int j)
   {
     int i = j - 1;
-    PlayerDataPersistant.PlayerData Plydata = new PlayerDataPersistant.PlayerData(accValues[i], maxSpeed[i], resistance[i], nitroSpeed[i], carCost[i]);
-
-    return Plydata;
+    return new PlayerDataPersistant.PlayerData(accValues[i], maxSpeed[i], resistance[i], nitroSpeed[i], carCost[i]);
   }
 
   #endregion
@@ -697,8 +693,8 @@ public class UIGaragePage: MonoBehaviour
   // trafic direction
   public void SetTrafficDirection(int i)
   {
-    // Any value other than 0 maps to direction 1.
+    // Any value other than 0 maps to Opposite.
     Singleton<GameCore>.Instance.AskUserDir =
-      (TrafficDirection)(i == 0 ? 0 : ((int)1));
+      i == 0 ? TrafficDirection.Forward : TrafficDirection.Opposite;
   }
 }

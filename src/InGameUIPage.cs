@@ -104,7 +104,7 @@ public class InGameUIPage : MonoBehaviour
 
     protected void UpdateDistanceTime()
     {
-        timeText.text = MillisecondsToSeconds(Singleton<GamePlay>.Instance.GameplayTime);
+        timeText.text = FormatSeconds(Singleton<GamePlay>.Instance.GameplayTime);
 
         // Skips the fill when the start time is zero; with 30 left of 60 the fill is 0.5.
         if (Singleton<GamePlay>.Instance.InitGameplayTime > 0f)
@@ -120,7 +120,7 @@ public class InGameUIPage : MonoBehaviour
         // zero base shows a full bar.
         if (uiSharedData.BaseCheckPointDistance != 0f)
         {
-            fillVal = 1f - ((float)uiSharedData.CheckpointDistance / (float)uiSharedData.BaseCheckPointDistance);
+            fillVal = 1f - (uiSharedData.CheckpointDistance / uiSharedData.BaseCheckPointDistance);
         }
         checkBarFill.fillAmount = fillVal;
         mileStoneBar.value = fillVal;
@@ -131,7 +131,7 @@ public class InGameUIPage : MonoBehaviour
     /// Treats the input as seconds and keeps only the seconds within the minute, two digits wide:
     /// 75.4 gives "15", negatives give "00".
     /// </summary>
-    public static string MillisecondsToSeconds(float time)
+    public static string FormatSeconds(float time)
     {
         time = Mathf.Max(time, 0f);
         int seconds = Mathf.FloorToInt(time) % 60;
@@ -162,8 +162,7 @@ public class InGameUIPage : MonoBehaviour
 
     void OnSetAlphaOnCombo(float _currAlpha)
     {
-        float alpha = _currAlpha;
-        alpha = Mathf.Clamp01(alpha);
+        float alpha = Mathf.Clamp01(_currAlpha);
     }
 
     public void UpdateIngameCoinsText()
@@ -229,7 +228,7 @@ public class InGameUIPage : MonoBehaviour
         StartCoroutine(PauseGameTask());
     }
 
-    System.Collections.IEnumerator PauseGameTask()
+    IEnumerator PauseGameTask()
     {
         Singleton<SoundsMan>.Instance.PlaySFX(SoundsMan.SFXType.Click);
         // The gameplay state changes only after this frame ends, so the click sound starts first.
@@ -242,7 +241,7 @@ public class InGameUIPage : MonoBehaviour
     {
         Singleton<GamePlay>.Instance.ActivateNitroBooster();
     }
-    public bool ABC;
+    public bool nitroBarShown;
     void OnClickHorn()
     {
         playerKinematics.SendMessage("ActivateHorn");
@@ -258,7 +257,7 @@ public class InGameUIPage : MonoBehaviour
         nitroBarIndicator.gameObject.SetActive(active);
         // The bar is shown whatever the flag is; only the indicator follows it.
         Instance.NitroBar.SetActive(true);
-        ABC = true;
+        nitroBarShown = true;
     }
 
     public float currentWidth;

@@ -239,6 +239,6 @@ public class MenuTests : GameTest
     [Fact]
     public void SecondsShowTwoDigitsWithinTheMinute()
     {
-        Assert.Equal(new[] { "15", "00", "05" }, new[] { 75.4f, -3f, 5.9f }.Select(InGameUIPage.MillisecondsToSeconds));
+        Assert.Equal(new[] { "15", "00", "05" }, new[] { 75.4f, -3f, 5.9f }.Select(InGameUIPage.FormatSeconds));
     }
 }
